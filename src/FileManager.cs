@@ -1,0 +1,73 @@
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+
+public class FileManager
+{
+	public string PathForFile(string filename)
+	{
+		string text = null;
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			text = Application.persistentDataPath.Substring(0, Application.persistentDataPath.Length - 5);
+			text = text.Substring(0, text.LastIndexOf('/'));
+			return CombineInside(Path.Combine(text, "Documents"), filename);
+		}
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			text = Application.persistentDataPath;
+			text = text.Substring(0, text.LastIndexOf('/'));
+			return CombineInside(text, filename);
+		}
+		string dataPath = Application.dataPath;
+		text = dataPath.Substring(0, dataPath.LastIndexOf('/'));
+		return CombineInside(text, filename);
+	}
+
+	private static string CombineInside(string baseDir, string filename)
+	{
+		string baseFull = Path.GetFullPath(string.IsNullOrEmpty(baseDir) ? "." : baseDir);
+		string prefix = baseFull.EndsWith(Path.DirectorySeparatorChar.ToString()) ? baseFull : baseFull + Path.DirectorySeparatorChar;
+		string full = Path.GetFullPath(Path.Combine(baseFull, filename));
+		if (!full.StartsWith(prefix, StringComparison.Ordinal))
+		{
+			throw new ArgumentException("File name must stay inside the data folder: " + filename);
+		}
+		return Path.Combine(baseDir, filename);
+	}
+
+	public void SaveNativeFile(byte[] bytes, string path)
+	{
+		FileStream fileStream = new FileStream(path, FileMode.Create);
+		fileStream.Write(bytes, 0, bytes.Length);
+		fileStream.Flush();
+		fileStream.Close();
+	}
+
+	public byte[] ReadFile(string filePath)
+	{
+		Debug.Log("ReadFile");
+		FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+		fileStream.Seek(0L, SeekOrigin.Begin);
+		byte[] array = new byte[fileStream.Length];
+		fileStream.Read(array, 0, array.Length);
+		fileStream.Close();
+		return array;
+	}
+
+	public IEnumerator DownloadFile(string url, string filePath)
+	{
+		WWW www = new WWW(url);
+		yield return www;
+		if (www.isDone)
+		{
+			byte[] bytes = www.bytes;
+			FileStream stream = new FileInfo(filePath).Create();
+			stream.Write(bytes, 0, bytes.Length);
+			stream.Close();
+			stream.Dispose();
+			AdsWL.bUpdateImageToBtn = true;
+		}
+	}
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Exit prompt that also hosts cross-promotion buttons; the title switches between QUIT and MORE.
+/// </summary>
+public class ShareView :ViewMono
+{
+    public const string btnLeft = "btnLeft";
+    public const string btnRight = "btnRight";
+    public const string btnClose = "btnClose";
+    public const string btnYes = "btnYes";
+    public const string btnNo = "btnNo";
+    public const string txtTitle = "txtTitle";
+    public const string QUIT = "QUIT";
+    public const string MORE = "MORE";
+
+    protected override void Awake()
+    {
+        base.Awake(); 
+        base.gameObject.AddComponent<ShareViewPresenter>();
+    }
+
+    public override void ShowPanel()
+    {
+        base.ShowPanel();
+        // Every display resets to the quit prompt, so a previous HideYesNo never persists.
+        ShowYesNo();
+    }
+
+    protected override bool HandButton(GameObject btn)
+    {
+        if (base.HandButton(btn))
+            return true;
+        switch (btn.name)
+        {
+            case btnLeft:
+                OnSendMessage(ViewEvent.Game1);
+                break;
+            case btnRight:
+                OnSendMessage(ViewEvent.Game2);
+                break;
+            case btnClose:
+                HidePanel();
+                break;
+            case btnYes:
+                // Application.Quit has no effect in the editor.
+                Application.Quit();
+                break;
+            case btnNo:
+                HidePanel();
+                break;
+        }
+        return true;
+    }
+
+    public void ShowYesNo()
+    {
+        SetButtonActive(btnYes,true);
+        SetButtonActive(btnNo,true);
+        TextDict[txtTitle].text =  QUIT;
+    }
+
+    /// <summary>
+    /// Hides the yes/no choice, leaving only the promotion and close buttons.
+    /// </summary>
+    public void HideYesNo()
+    {
+        SetButtonActive(btnYes,false);
+        SetButtonActive(btnNo,false);
+        TextDict[txtTitle].text =MORE;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+public class View
+{
+    
+}
