@@ -27,6 +27,7 @@ public class ShopView : ViewMono
             PlayerPrefs.SetInt("zjzfreetoget", 0);
             gettimes = 0;
         }
+        gettimes = PlayerPrefs.GetInt("zjzfreetoget", 0);
     }
 
     protected override bool HandButton(GameObject btn)

@@ -1,0 +1,10 @@
+public enum GameState
+{
+    NONE,
+    CARSSELECT,
+    RecoCar,
+    Shop,
+    GAME,
+    PAUSE,
+    OVER
+}

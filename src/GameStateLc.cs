@@ -1,0 +1,8 @@
+public enum GameStateLc
+{
+    MENU,
+    GAMEPLAY,
+    PAUSE,
+    GAMEOVER,
+    MORE
+}

@@ -1,0 +1,96 @@
+// Stand-in for Unity's UnityEngine.MonoBehaviour, Coroutine and the yield instructions (WaitForSeconds, WaitForEndOfFrame).
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool started;
+
+        internal override void OnCloned()
+        {
+            awoken = false;
+            started = false;
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return Scheduler.StartCoroutine(this, routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            IEnumerator routine = Scheduler.CallForCoroutine(this, methodName);
+            if (routine == null) return null;
+            return Scheduler.StartCoroutine(this, routine, methodName);
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Scheduler.StopCoroutines(this, methodName, null);
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            Scheduler.StopCoroutines(this, null, routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Scheduler.StopCoroutines(this, null, null);
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            Scheduler.AddInvoke(this, methodName, time);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Scheduler.CancelInvokes(this, methodName);
+        }
+
+        public void CancelInvoke()
+        {
+            Scheduler.CancelInvokes(this, null);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Scheduler.IsInvoking(this, methodName);
+        }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal string methodName;
+        internal IEnumerator routine;
+        internal System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
+        internal object waitFor;
+        internal int yieldFrame;
+        internal double resumeAt;
+        internal bool finished;
+
+        internal Coroutine() { }
+    }
+}

@@ -1,0 +1,194 @@
+// Stand-in for Unity's UnityEngine.Object: name, Unity's null semantics, Instantiate, Destroy, DontDestroyOnLoad, FindObjectOfType.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        internal bool destroyed;
+        private string objectName = "";
+
+        public string name
+        {
+            get { return GetName(); }
+            set { SetName(value); }
+        }
+
+        internal virtual string GetName() { return objectName; }
+        internal virtual void SetName(string value) { objectName = value; }
+
+        internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+
+        // Instantiate of an object that is not a GameObject or Component.
+        internal virtual Object CopyForInstantiate() { return ShallowCopy(); }
+
+        // Unity's comparison: a destroyed object equals null.
+        private static bool CompareBaseObjects(Object lhs, Object rhs)
+        {
+            bool lhsNull = ReferenceEquals(lhs, null);
+            bool rhsNull = ReferenceEquals(rhs, null);
+            if (lhsNull && rhsNull) return true;
+            if (rhsNull) return lhs.destroyed;
+            if (lhsNull) return rhs.destroyed;
+            return ReferenceEquals(lhs, rhs);
+        }
+
+        public static bool operator ==(Object x, Object y) { return CompareBaseObjects(x, y); }
+        public static bool operator !=(Object x, Object y) { return !CompareBaseObjects(x, y); }
+        public static implicit operator bool(Object exists) { return !CompareBaseObjects(exists, null); }
+
+        public override bool Equals(object other)
+        {
+            if (other != null && !(other is Object)) return false;
+            return CompareBaseObjects(this, (Object)other);
+        }
+
+        public override int GetHashCode() { return base.GetHashCode(); }
+
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Instantiate((Object)original);
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            GameObject go = original as GameObject;
+            if (go != null) return Cloner.CloneHierarchy(go, null);
+            Component c = original as Component;
+            if (c != null)
+            {
+                Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+                Cloner.CloneHierarchy(c.gameObject, map);
+                return map[c];
+            }
+            Object copy = original.CopyForInstantiate();
+            copy.destroyed = false;
+            copy.name = original.name + "(Clone)";
+            return copy;
+        }
+
+        public static void Destroy(Object obj)
+        {
+            if (ReferenceEquals(obj, null) || obj.destroyed) return;
+            GameObject go = obj as GameObject;
+            if (go != null) { go.DestroyHierarchy(); return; }
+            Component c = obj as Component;
+            if (c != null) { c.gameObject.RemoveComponent(c); return; }
+            obj.destroyed = true;
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject;
+            if (go == null && target is Component) go = ((Component)target).gameObject;
+            if (go != null) go.kept = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (GameObject go in Scheduler.objects)
+            {
+                if (go.destroyed || go.IsAsset || !go.activeInHierarchy) continue;
+                foreach (Component c in go.components)
+                {
+                    if (c is T) return (T)(Object)c;
+                }
+            }
+            return null;
+        }
+    }
+
+    // Instantiate of a GameObject: clones the hierarchy, then points fields at the clones.
+    internal static class Cloner
+    {
+        internal static GameObject CloneHierarchy(GameObject original, Dictionary<Object, Object> map)
+        {
+            if (map == null) map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            List<Component> made = new List<Component>();
+            GameObject root = CloneObject(original, null, map, made);
+            root.name = original.name + "(Clone)";
+            foreach (Component c in made) RemapFields(c, map);
+            Scheduler.RunPendingAwakes(root);
+            return root;
+        }
+
+        private static GameObject CloneObject(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> made)
+        {
+            GameObject go = new GameObject(src);
+            map[src] = go;
+            foreach (Component c in src.components)
+            {
+                Component cc = (Component)c.ShallowCopy();
+                cc.destroyed = false;
+                cc.go = go;
+                cc.OnCloned();
+                go.components.Add(cc);
+                if (cc is Transform) go.transformRef = (Transform)cc;
+                map[c] = cc;
+                made.Add(cc);
+                Scheduler.Register(cc);
+            }
+            if (parent != null)
+            {
+                go.transformRef.parentRef = parent;
+                parent.children.Add(go.transformRef);
+            }
+            foreach (Transform child in src.transformRef.children)
+            {
+                CloneObject(child.gameObject, go.transformRef, map, made);
+            }
+            return go;
+        }
+
+        private static void RemapFields(Component c, Dictionary<Object, Object> map)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            {
+                if (t == typeof(Transform) || t == typeof(RectTransform)) continue;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object v = f.GetValue(c);
+                    Object o = v as Object;
+                    if (!ReferenceEquals(o, null))
+                    {
+                        Object n;
+                        if (map.TryGetValue(o, out n)) f.SetValue(c, n);
+                        continue;
+                    }
+                    IList list = v as IList;
+                    if (list != null && IsObjectCollection(v.GetType()))
+                    {
+                        f.SetValue(c, RemapList(list, map));
+                    }
+                }
+            }
+        }
+
+        private static bool IsObjectCollection(Type t)
+        {
+            if (t.IsArray) return typeof(Object).IsAssignableFrom(t.GetElementType());
+            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)
+                && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0]);
+        }
+
+        private static IList RemapList(IList list, Dictionary<Object, Object> map)
+        {
+            IList copy = list.GetType().IsArray
+                ? Array.CreateInstance(list.GetType().GetElementType(), list.Count)
+                : (IList)Activator.CreateInstance(list.GetType());
+            for (int i = 0; i < list.Count; i++)
+            {
+                object item = list[i];
+                Object n;
+                if (item != null && map.TryGetValue((Object)item, out n)) item = n;
+                if (copy.IsFixedSize) copy[i] = item; else copy.Add(item);
+            }
+            return copy;
+        }
+    }
+}
