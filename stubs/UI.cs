@@ -70,12 +70,13 @@ namespace UnityEngine.UI
 
         public List<OptionData> options { get; set; } = new List<OptionData>();
 
-        // Setting a different value invokes onValueChanged with it.
+        // Setting a different value (kept within the options) invokes onValueChanged with it.
         public int value
         {
             get { return current; }
             set
             {
+                if (options.Count > 0) value = Mathf.Clamp(value, 0, options.Count - 1);
                 if (value == current) return;
                 current = value;
                 onValueChanged.Invoke(value);
