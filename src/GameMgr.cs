@@ -133,7 +133,10 @@ public class GameMgr : MonoBehaviour
         }
         else
         {
-            fullValue = Mathf.Min(MaxFull, fullValue + 0.5f * dt);
+            if (!full)
+            {
+                fullValue = Mathf.Min(MaxFull, fullValue + 0.5f * dt);
+            }
             if (throttle)
             {
                 speed += c.Acc * 5 * dt;

@@ -1,5 +1,8 @@
 public class OverViewPresenter : ViewPresenterMono<OverViewPresenter, OverView>
 {
+    // The coins already paid for this race's score; each race loads a new scene and so a new presenter.
+    int paidCoins;
+
     /// <summary>
     /// The end of a run: the score earns coins (a tenth of it) and may be the mode's best; both are
     /// kept, and the summary shows them.
@@ -10,7 +13,9 @@ public class OverViewPresenter : ViewPresenterMono<OverViewPresenter, OverView>
         GameMgr gameMgr = GameMgr.Instance;
         Player player = PlayerManager.Instance.player;
         int coins = gameMgr.score / 10;
-        PlayerManager.Instance.AddCoins(coins);
+        // After a revive the race goes on: only the coins not yet paid this race are added.
+        PlayerManager.Instance.AddCoins(coins - paidCoins);
+        paidCoins = coins;
         if (gameMgr.score > player.GetScore(gameMgr.type))
         {
             player.SetScore(gameMgr.type, gameMgr.score);
