@@ -404,6 +404,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
                 CarsViewPresenter.Instance.UpdateCoin();
                 break;
         }
+        UpdateTickets();
     }
 
     public void ShowSign()

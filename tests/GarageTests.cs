@@ -148,7 +148,7 @@ public class GarageTests : GameTest
     public void SignInRewardsADayAndOpensTheNextOnlyADayLater()
     {
         Run("click btnPlay", "click btnSign0");
-        Assert.Equal(1, Player.Tickets);
+        Assert.Equal("1", Text("CarsView", "txtPlayerTickets"));
         Assert.False(Shown("CarsView", "imgSign"));
         Run("click btnBack", "click btnPlay");
         Assert.False(Shown("CarsView", "imgSign"));
@@ -167,7 +167,7 @@ public class GarageTests : GameTest
         Player.Second = before.Second;
         Start();
         Run("click btnPlay", "click btnSign1");
-        Assert.Equal(2, Player.Tickets);
+        Assert.Equal("2", Text("CarsView", "txtPlayerTickets"));
         Assert.Equal("2000", Text("CarsView", "txtPlayerCoin"));
         Assert.True(Shown("CarsView", "imgGetSign1"));
         Assert.False(Shown("CarsView", "btnSign2"));
