@@ -23,7 +23,6 @@ namespace UnityEngine
         public static void Quit()
         {
             Runtime.Out.WriteLine("Application.Quit");
-            Runtime.QuitRequested = true;
         }
     }
 
@@ -37,29 +36,15 @@ namespace UnityEngine
     // Values as in Unity.
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        LinuxPlayer = 13
     }
 
     // Values as in Unity.
     public enum SystemLanguage
     {
-        Chinese = 6,
-        English = 10,
-        French = 14,
-        German = 15,
-        Japanese = 22,
-        Korean = 23,
-        Russian = 30,
-        Spanish = 34,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
+        English = 10
     }
 }

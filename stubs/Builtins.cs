@@ -66,10 +66,6 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool mute { get; set; }
-
-        public float volume { get; set; } = 1f;
-
         public bool isPlaying { get { return playing; } }
 
         public void Play() { playing = true; }
@@ -84,12 +80,6 @@ namespace UnityEngine
         private Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
         public Material() { }
-
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
 
         public void SetColor(string name, Color value) { colors[name] = value; }
 

@@ -11,12 +11,6 @@ namespace UnityEngine
 
         public Transform transform { get { return go.transformRef; } }
 
-        public string tag
-        {
-            get { return go.tag; }
-            set { go.tag = value; }
-        }
-
         internal override string GetName() { return go.name; }
         internal override void SetName(string value) { go.name = value; }
 
@@ -24,8 +18,6 @@ namespace UnityEngine
         internal virtual void OnCloned() { }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -36,8 +28,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled { get; set; } = true;
-
-        public bool isActiveAndEnabled { get { return enabled && go.activeInHierarchy; } }
     }
 
     public class Transform : Component
@@ -51,11 +41,7 @@ namespace UnityEngine
             children = new List<Transform>();
         }
 
-        public Transform parent
-        {
-            get { return parentRef; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentRef; } }
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {

@@ -16,11 +16,6 @@ namespace UnityEngine
             Runtime.Out.WriteLine(Text(message));
         }
 
-        public static void LogWarning(object message)
-        {
-            Runtime.Out.WriteLine(Text(message));
-        }
-
         public static void LogError(object message)
         {
             Runtime.Out.WriteLine(Text(message));

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems: pointer handler interfaces, event data and EventSystem.current.
+// Stand-in for Unity's UnityEngine.EventSystems: pointer handler interfaces, event data and EventSystem.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler
@@ -13,11 +13,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler
     {
         void OnPointerUp(PointerEventData eventData);
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 
     public class BaseEventData
@@ -36,17 +31,5 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        private static EventSystem currentSystem;
-
-        // The one set, or else the first live EventSystem in the scene.
-        public static EventSystem current
-        {
-            get
-            {
-                if (currentSystem == null) currentSystem = FindObjectOfType<EventSystem>();
-                return currentSystem;
-            }
-            set { currentSystem = value; }
-        }
     }
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool kept;
         internal bool isAsset;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, new Type[0]) { }
 
         public GameObject(string name, params Type[] components)
@@ -61,7 +59,6 @@ namespace UnityEngine
         [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
         public bool active
         {
-            get { return activeSelf; }
             set { SetActive(value); }
         }
 

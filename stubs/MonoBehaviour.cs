@@ -28,37 +28,17 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName)
         {
-            Scheduler.StopCoroutines(this, methodName, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Scheduler.StopCoroutines(this, null, routine);
+            Scheduler.StopCoroutines(this, methodName);
         }
 
         public void StopAllCoroutines()
         {
-            Scheduler.StopCoroutines(this, null, null);
+            Scheduler.StopCoroutines(this, null);
         }
 
         public void Invoke(string methodName, float time)
         {
             Scheduler.AddInvoke(this, methodName, time);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Scheduler.CancelInvokes(this, methodName);
-        }
-
-        public void CancelInvoke()
-        {
-            Scheduler.CancelInvokes(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Scheduler.IsInvoking(this, methodName);
         }
     }
 
@@ -84,7 +64,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal IEnumerator routine;
         internal System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waitFor;
         internal int yieldFrame;

@@ -38,7 +38,6 @@ namespace UnityEngine
 
         public static bool operator ==(Object x, Object y) { return CompareBaseObjects(x, y); }
         public static bool operator !=(Object x, Object y) { return !CompareBaseObjects(x, y); }
-        public static implicit operator bool(Object exists) { return !CompareBaseObjects(exists, null); }
 
         public override bool Equals(object other)
         {

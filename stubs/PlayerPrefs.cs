@@ -123,26 +123,6 @@ namespace UnityEngine
             return v ?? defaultValue;
         }
 
-        public static bool HasKey(string key)
-        {
-            Load();
-            return entries.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Load();
-            entries.Remove(key);
-            Write();
-        }
-
-        public static void DeleteAll()
-        {
-            Load();
-            entries.Clear();
-            Write();
-        }
-
         public static void Save()
         {
             Load();

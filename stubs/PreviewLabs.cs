@@ -21,10 +21,5 @@ namespace PreviewLabs
                 UnityEngine.PlayerPrefs.GetFloat(key + "_b", defaultValue.b),
                 UnityEngine.PlayerPrefs.GetFloat(key + "_a", defaultValue.a));
         }
-
-        public static Color GetColor(string key)
-        {
-            return GetColor(key, new Color(0f, 0f, 0f, 0f));
-        }
     }
 }

@@ -28,9 +28,6 @@ namespace UnityStandIn
         // Where Debug lines and Android calls are printed.
         public static TextWriter Out = Console.Out;
 
-        // Set by Application.Quit.
-        public static bool QuitRequested;
-
         public static void LoadFirstScene()
         {
             Scheduler.pendingLoad = null;
@@ -64,7 +61,6 @@ namespace UnityStandIn
             Scheduler.Restart();
             PlayerPrefs.Unload();
             AndroidJavaClass.Calls.Clear();
-            QuitRequested = false;
         }
 
         public static IEnumerable<GameObject> RootObjects

@@ -158,7 +158,6 @@ namespace UnityEngine
             Coroutine co = new Coroutine();
             co.owner = mb;
             co.methodName = methodName;
-            co.routine = routine;
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
@@ -210,13 +209,12 @@ namespace UnityEngine
             coroutines.Remove(co);
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, string methodName, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour mb, string methodName)
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
                 if (!ReferenceEquals(co.owner, mb)) continue;
                 if (methodName != null && co.methodName != methodName) continue;
-                if (routine != null && !ReferenceEquals(co.routine, routine)) continue;
                 Finish(co);
             }
         }
@@ -277,16 +275,6 @@ namespace UnityEngine
             invokes.Add(i);
         }
 
-        internal static void CancelInvokes(MonoBehaviour mb, string methodName)
-        {
-            invokes.RemoveAll(i => ReferenceEquals(i.owner, mb) && (methodName == null || i.methodName == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string methodName)
-        {
-            return invokes.Exists(i => ReferenceEquals(i.owner, mb) && i.methodName == methodName);
-        }
-
         private static void RunInvokes()
         {
             foreach (Invocation i in invokes.ToArray())
@@ -318,7 +306,6 @@ namespace UnityEngine
             Time.realtime += Runtime.FrameTime;
             Time.delta = Runtime.FrameTime * Time.timeScale;
             Time.timeD += Time.delta;
-            Time.unscaledDelta = Runtime.FrameTime;
 
             MonoBehaviour[] current = behaviours.ToArray();
             foreach (MonoBehaviour mb in current)

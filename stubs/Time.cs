@@ -6,15 +6,10 @@ namespace UnityEngine
         internal static double timeD;
         internal static double realtime;
         internal static float delta;
-        internal static float unscaledDelta;
 
         public static float timeScale { get; set; } = 1f;
 
         public static float deltaTime { get { return delta; } }
-
-        public static float unscaledDeltaTime { get { return unscaledDelta; } }
-
-        public static float time { get { return (float)timeD; } }
 
         public static float realtimeSinceStartup { get { return (float)realtime; } }
 
@@ -24,7 +19,6 @@ namespace UnityEngine
             timeD = 0;
             realtime = 0;
             delta = 0;
-            unscaledDelta = 0;
         }
     }
 }

@@ -59,8 +59,6 @@ namespace UnityEngine.UI
         {
             public OptionData() { }
 
-            public OptionData(string text) { this.text = text; }
-
             public string text { get; set; }
         }
 
