@@ -204,6 +204,10 @@ public class CarsView : ViewMono {
             OnSendMessage(ViewEvent.Next, null);
             new AndroidJavaClass("com.selrobex.KdTool").CallStatic("showKds", "native", 4);
         }
+        else if (name == btnTG)
+        {
+            PopularizeViewPresenter.Instance.ShowPanel();
+        }
         else if (name == "btnGift")
         {
             ShopView.Instance.ShowPanel(1);
@@ -507,12 +511,12 @@ public class CarsView : ViewMono {
     public void CalculateTime(DateTime last, int num)
     {
         // Past the last day nothing is counted down.
+        dayNum = num;
         if (num > 3)
         {
             return;
         }
 
-        dayNum = num;
         now = DateTime.Now;
 
         // A full day has passed since the last claim, so the next day's button is enabled with no
@@ -532,9 +536,9 @@ public class CarsView : ViewMono {
         }
         else
         {
-            // The same hour gives a full 24, reduced below if minutes or seconds have already
-            // passed it.
-            h = 24;
+            // The same hour on the same day gives a full 24, reduced below if minutes or seconds
+            // have already passed it; on the next day less than an hour is left.
+            h = now.Date > last.Date ? 0 : 24;
         }
 
         if (now.Minute > last.Minute)

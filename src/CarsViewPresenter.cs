@@ -335,9 +335,9 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
 
     public void BonusStart()
     {
-        if (PlayerManager.Instance.GetTickets(1))
+        if (ViewComponent.bonus.IsOK )
         {
-            if (ViewComponent.bonus.IsOK )
+            if (PlayerManager.Instance.GetTickets(1))
             {
                 ViewComponent.bonus.StartBonusGame();
                 UpdateTickets();

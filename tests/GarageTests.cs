@@ -158,19 +158,55 @@ public class GarageTests : GameTest
         Assert.False(Shown("CarsView", "btnSign0"));
         Assert.False(Shown("CarsView", "btnSign1"));
         Assert.Matches(@"^2[34]:\d\d:\d\d$", Text("CarsView", "txtSign1"));
-        DateTime before = DateTime.Now.AddDays(-1);
-        Player.Year = before.Year;
-        Player.Month = before.Month;
-        Player.Day = before.Day;
-        Player.Hour = before.Hour;
-        Player.Minute = before.Minute;
-        Player.Second = before.Second;
+        SignedAt(DateTime.Now.AddDays(-1));
         Start();
         Run("click btnPlay", "click btnSign1");
         Assert.Equal("2", Text("CarsView", "txtPlayerTickets"));
         Assert.Equal("2000", Text("CarsView", "txtPlayerCoin"));
         Assert.True(Shown("CarsView", "imgGetSign1"));
         Assert.False(Shown("CarsView", "btnSign2"));
+    }
+
+    static void SignedAt(DateTime last)
+    {
+        Player.Year = last.Year;
+        Player.Month = last.Month;
+        Player.Day = last.Day;
+        Player.Hour = last.Hour;
+        Player.Minute = last.Minute;
+        Player.Second = last.Second;
+    }
+
+    [Fact]
+    public void TheCountdownEndsADayAfterTheLastClaimAndNothingOpensPastTheLastDay()
+    {
+        Player.SignDay = 1;
+        SignedAt(DateTime.Now.AddSeconds(20 - 24 * 3600));
+        Start();
+        Run("click btnPlay", "wait 0.1");
+        Assert.StartsWith("00:00:", Text("CarsView", "txtSign1"));
+        Run("wait 19");
+        Assert.False(Shown("CarsView", "btnSign1"));
+        Run("wait 3");
+        Assert.True(Shown("CarsView", "btnSign1"));
+        Player.SignDay = 4;
+        Start();
+        Run("click btnPlay", "wait 3");
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.False(Shown("CarsView", "btnSign" + i));
+        }
+    }
+
+    [Fact]
+    public void ABonusPressDuringADrawSpendsNoTicket()
+    {
+        Player.Tickets = 2;
+        Garage();
+        Run("click btnBonus", "click btnBonusStart", "wait 0.5", "click btnBonusStart", "wait 3");
+        Assert.Contains(Player.Coins, Bonus.prizes);
+        Assert.Equal(1, Player.Tickets);
+        Assert.Equal("1", Text("CarsView", "txtPlayerTickets"));
     }
 
     [Fact]
@@ -284,7 +320,10 @@ public class GarageTests : GameTest
         AdsWL.gameWLManager.addGameWL(new GameWL { package = "b.game" });
         Run("click btnGame1", "click btnMore", "click btnRight", "click btnLeft", "click ShareView/btnClose");
         Garage();
-        Run("click btnGame3");
+        Run("click btnTG");
+        Assert.True(Shown("PopularizeView", "Panel"));
+        Run("click PopularizeView/btnClose", "click btnGame3");
+        Assert.False(Shown("PopularizeView", "Panel"));
         Assert.Equal(new[] { "lc.lcsdk.U3dCall.OpenDownload(a.game)", "lc.lcsdk.U3dCall.OpenDownload(b.game)",
             "lc.lcsdk.U3dCall.OpenDownload(a.game)", "lc.lcsdk.U3dCall.OpenDownload(com.city.real.drift.racing.driving.iracing)" },
             Android.FindAll(c => c.Contains("OpenDownload")));
