@@ -124,7 +124,8 @@ public class GameMgr : MonoBehaviour
     {
         Car c = CarManager.Instance.currentCar;
         float maxSpeed = c.MaxSpeed;
-        if (full && fullValue > 0)
+        bool nitro = full && fullValue > 0;
+        if (nitro)
         {
             // Nitro: past MaxSpeed while its bar lasts.
             fullValue = Mathf.Max(0, fullValue - 2 * dt);
@@ -146,7 +147,7 @@ public class GameMgr : MonoBehaviour
         {
             speed -= c.Brake * 5 * dt;
         }
-        else if (!throttle && !full)
+        else if (!throttle && !nitro)
         {
             speed -= 5 * dt;
         }

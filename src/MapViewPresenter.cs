@@ -76,6 +76,7 @@ public class MapViewPresenter : ViewPresenterMono<MapViewPresenter, MapView>
         {
             PlayerManager.Instance.player.Map1 = true;
             ShowPanel();
+            ViewPresenterMono<CarsViewPresenter, CarsView>.Instance.UpdateCoin();
             ViewPresenterMono<TipViewPresenter, TipView>.Instance.UpdateTipMessage("解锁成功");
         }
         else

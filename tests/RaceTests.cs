@@ -48,6 +48,7 @@ public class RaceTests : GameTest
         Run("click btnLocked1");
         Assert.Equal("解锁成功", Text("TipView", "txtMessage"));
         Assert.Equal("0", Text("MapView", "txtPlayerCoin"));
+        Assert.Equal("0", Text("CarsView", "txtPlayerCoin"));
         Assert.False(Shown("MapView", "btnLocked1"));
         Run("click MapView/btnNext", "click btnType2");
         Assert.True(Shown("MapView", "imgType"));
@@ -123,7 +124,9 @@ public class RaceTests : GameTest
             Run("wait 0.5");
             Assert.Equal("110", Speed());
         }
-        Run("up btnFull", "wait 4");
+        Run("up btnThrottleW", "wait 2");
+        Assert.InRange(int.Parse(Speed()), 99, 100);
+        Run("down btnThrottleW", "up btnFull", "wait 4");
         Assert.Equal("110", Speed());
         Assert.InRange(bar.fillAmount, 0.15f, 0.25f);
     }
@@ -240,6 +243,22 @@ public class RaceTests : GameTest
         Assert.False(CarManager.Instance.cars[car.id].Locked);
         Assert.Equal(car.id, CarManager.Instance.currentCar.id);
         Assert.Equal(0, Player.Coins);
+    }
+
+    [Fact]
+    public void ATrialEndedFromThePauseScreenGivesBackTheOwnedCar()
+    {
+        Race();
+        DriveToOver();
+        Run("wait 1", "click btnMoreCar", "click btnWatch", "wait 1");
+        Assert.True(CarManager.Instance.currentCar.isTry);
+        Run("click btnPause", "click btnShowRestart", "click btnYesRestart", "wait 1");
+        Assert.Contains(Runtime.RootObjects, go => go.name == "Car0(Clone)");
+        DriveToOver();
+        Run("wait 1", "click btnMoreCar", "click btnWatch", "wait 1", "click btnPause", "click btnShowQuit", "wait 1", "click btnPlay");
+        Assert.Equal("110", Text("CarsView", "txtMaxSpeed"));
+        Start();
+        Assert.Equal(0, CarManager.Instance.currentCar.id);
     }
 
     [Fact]
