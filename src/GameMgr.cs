@@ -99,11 +99,7 @@ public class GameMgr : MonoBehaviour
         gear = score = miss = 0;
         fuel = c.Fuel;
         fullValue = MaxFull;
-        RealtimeReflection reflection = FindObjectOfType<RealtimeReflection>();
-        if (reflection != null)
-        {
-            reflection.enabled = PlayerManager.Instance.player.Mirrors;
-        }
+        FindObjectOfType<RealtimeReflection>().enabled = PlayerManager.Instance.player.Mirrors;
         ViewPresenterMono<GameViewPresenter, GameView>.Instance.ShowPanel();
         ViewPresenterMono<GameInfoViewPresenter, GameInfoView>.Instance.ShowPanel();
         Time.timeScale = 1;
@@ -167,10 +163,7 @@ public class GameMgr : MonoBehaviour
 
         float x = car.transform.localPosition.x + ((right ? 1 : 0) - (left ? 1 : 0)) * 5 * dt;
         car.transform.localPosition = new Vector3(Mathf.Clamp(x, -4, 4), 0, distance * 1000);
-        if (Camera.main != null)
-        {
-            Camera.main.transform.position = car.transform.position + cameraOffsets[PlayerManager.Instance.player.Camera];
-        }
+        Camera.main.transform.position = car.transform.position + cameraOffsets[PlayerManager.Instance.player.Camera];
 
         GameInfoViewPresenter info = ViewPresenterMono<GameInfoViewPresenter, GameInfoView>.Instance;
         info.UpdateCurrentSpeed(speed);
