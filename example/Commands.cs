@@ -22,10 +22,6 @@ namespace Example
         public static void Run(string line)
         {
             line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#"))
-            {
-                return;
-            }
             string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             switch (w[0])
             {
@@ -39,7 +35,7 @@ namespace Example
                     break;
                 case "down" when w.Length == 2:
                 case "up" when w.Length == 2:
-                    Button pressed = Resolve<Button>(w[1], "button", false);
+                    Button pressed = Resolve<Button>(w[1], "button");
                     if (pressed != null)
                     {
                         Press(pressed.gameObject, w[0] == "down");
@@ -78,13 +74,6 @@ namespace Example
                     Print("unknown command: " + line);
                     break;
             }
-        }
-
-        /// <summary>The one button shown under that name ("View/btnName" looks only in that view), or null.</summary>
-        public static Button FindButton(string spec)
-        {
-            List<Button> found = Matches<Button>(spec);
-            return found.Count == 1 || (found.Count > 1 && spec.Contains('/')) ? found[0] : null;
         }
 
         /// <summary>Each shown view (its panel active): its visible texts, buttons and other images, in hierarchy order.</summary>
@@ -161,7 +150,7 @@ namespace Example
         }
 
         /// <summary>The component named by spec, or null after saying why there is none to use.</summary>
-        static T Resolve<T>(string spec, string kind, bool mustBeInteractable = true) where T : Selectable
+        static T Resolve<T>(string spec, string kind) where T : Selectable
         {
             List<T> found = Matches<T>(spec);
             if (found.Count == 0)
@@ -172,11 +161,6 @@ namespace Example
             if (found.Count > 1 && !spec.Contains('/'))
             {
                 Print("ambiguous: " + string.Join(" ", found.Select(c => RootOf(c.transform).name + "/" + c.name)));
-                return null;
-            }
-            if (mustBeInteractable && !found[0].interactable)
-            {
-                Print("not interactable: " + spec);
                 return null;
             }
             return found[0];
