@@ -88,12 +88,5 @@ namespace UnityEngine
             Color c;
             return colors.TryGetValue(name, out c) ? c : default(Color);
         }
-
-        internal override Object CopyForInstantiate()
-        {
-            Material m = (Material)ShallowCopy();
-            m.colors = new Dictionary<string, Color>(colors);
-            return m;
-        }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Object: name, Unity's null semantics, Instantiate, Destroy, DontDestroyOnLoad, FindObjectOfType.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -21,9 +20,6 @@ namespace UnityEngine
         internal virtual void SetName(string value) { objectName = value; }
 
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
-
-        // Instantiate of an object that is not a GameObject or Component.
-        internal virtual Object CopyForInstantiate() { return ShallowCopy(); }
 
         // Unity's comparison: a destroyed object equals null.
         private static bool CompareBaseObjects(Object lhs, Object rhs)
@@ -49,26 +45,10 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
+        // Instantiate of a GameObject, the only kind the scripts copy.
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Instantiate((Object)original);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            GameObject go = original as GameObject;
-            if (go != null) return Cloner.CloneHierarchy(go, null);
-            Component c = original as Component;
-            if (c != null)
-            {
-                Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-                Cloner.CloneHierarchy(c.gameObject, map);
-                return map[c];
-            }
-            Object copy = original.CopyForInstantiate();
-            copy.destroyed = false;
-            copy.name = original.name + "(Clone)";
-            return copy;
+            return (T)(Object)Cloner.CloneHierarchy((GameObject)(Object)original);
         }
 
         public static void Destroy(Object obj)
@@ -105,9 +85,9 @@ namespace UnityEngine
     // Instantiate of a GameObject: clones the hierarchy, then points fields at the clones.
     internal static class Cloner
     {
-        internal static GameObject CloneHierarchy(GameObject original, Dictionary<Object, Object> map)
+        internal static GameObject CloneHierarchy(GameObject original)
         {
-            if (map == null) map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<Component> made = new List<Component>();
             GameObject root = CloneObject(original, null, map, made);
             root.name = original.name + "(Clone)";
@@ -151,43 +131,11 @@ namespace UnityEngine
                 if (t == typeof(Transform) || t == typeof(RectTransform)) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    object v = f.GetValue(c);
-                    Object o = v as Object;
-                    if (!ReferenceEquals(o, null))
-                    {
-                        Object n;
-                        if (map.TryGetValue(o, out n)) f.SetValue(c, n);
-                        continue;
-                    }
-                    IList list = v as IList;
-                    if (list != null && IsObjectCollection(v.GetType()))
-                    {
-                        f.SetValue(c, RemapList(list, map));
-                    }
+                    Object o = f.GetValue(c) as Object;
+                    Object n;
+                    if (!ReferenceEquals(o, null) && map.TryGetValue(o, out n)) f.SetValue(c, n);
                 }
             }
-        }
-
-        private static bool IsObjectCollection(Type t)
-        {
-            if (t.IsArray) return typeof(Object).IsAssignableFrom(t.GetElementType());
-            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)
-                && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0]);
-        }
-
-        private static IList RemapList(IList list, Dictionary<Object, Object> map)
-        {
-            IList copy = list.GetType().IsArray
-                ? Array.CreateInstance(list.GetType().GetElementType(), list.Count)
-                : (IList)Activator.CreateInstance(list.GetType());
-            for (int i = 0; i < list.Count; i++)
-            {
-                object item = list[i];
-                Object n;
-                if (item != null && map.TryGetValue((Object)item, out n)) item = n;
-                if (copy.IsFixedSize) copy[i] = item; else copy.Add(item);
-            }
-            return copy;
         }
     }
 }

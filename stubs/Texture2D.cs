@@ -73,12 +73,5 @@ namespace UnityEngine
         public void Apply()
         {
         }
-
-        internal override Object CopyForInstantiate()
-        {
-            Texture2D t = (Texture2D)ShallowCopy();
-            t.pixels = (Color[])pixels.Clone();
-            return t;
-        }
     }
 }

@@ -39,14 +39,6 @@ namespace UnityEngine.UI
         }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        internal override void OnCloned()
-        {
-            base.OnCloned();
-            ButtonClickedEvent copy = new ButtonClickedEvent();
-            copy.CopyListenersFrom(onClick);
-            onClick = copy;
-        }
     }
 
     public class Dropdown : Selectable
@@ -79,15 +71,5 @@ namespace UnityEngine.UI
                 current = value;
                 onValueChanged.Invoke(value);
             }
-        }
-
-        internal override void OnCloned()
-        {
-            base.OnCloned();
-            DropdownEvent copy = new DropdownEvent();
-            copy.CopyListenersFrom(onValueChanged);
-            onValueChanged = copy;
-            options = new List<OptionData>(options);
-        }
-    }
+        }    }
 }
