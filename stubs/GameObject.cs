@@ -135,13 +135,6 @@ namespace UnityEngine
             }
         }
 
-        internal void RemoveComponent(Component c)
-        {
-            components.Remove(c);
-            c.destroyed = true;
-            Scheduler.Unregister(c);
-        }
-
         // Destroy: it and its children leave the scene at once.
         internal void DestroyHierarchy()
         {

@@ -56,8 +56,6 @@ namespace UnityEngine
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
             GameObject go = obj as GameObject;
             if (go != null) { go.DestroyHierarchy(); return; }
-            Component c = obj as Component;
-            if (c != null) { c.gameObject.RemoveComponent(c); return; }
             obj.destroyed = true;
         }
 
