@@ -64,7 +64,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string methodName;
-        internal System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal object waitFor;
         internal int yieldFrame;
         internal double resumeAt;

@@ -158,49 +158,36 @@ namespace UnityEngine
             Coroutine co = new Coroutine();
             co.owner = mb;
             co.methodName = methodName;
-            co.stack.Push(routine);
+            co.routine = routine;
             coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        // Runs the coroutine up to its next yield (a yielded IEnumerator runs nested, at once).
+        // Runs the coroutine up to its next yield.
         private static void Step(Coroutine co)
         {
-            while (!co.finished)
+            bool moved;
+            try
             {
-                IEnumerator top = co.stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    Finish(co);
-                    return;
-                }
-                if (co.finished) return;
-                if (!moved)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0) Finish(co);
-                    continue;
-                }
-                object yielded = top.Current;
-                IEnumerator nested = yielded as IEnumerator;
-                if (nested != null)
-                {
-                    co.stack.Push(nested);
-                    continue;
-                }
-                co.waitFor = yielded;
-                co.yieldFrame = frameCount;
-                WaitForSeconds wait = yielded as WaitForSeconds;
-                if (wait != null) co.resumeAt = Time.timeD + wait.seconds;
+                moved = co.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                Finish(co);
                 return;
             }
+            if (co.finished) return;
+            if (!moved)
+            {
+                Finish(co);
+                return;
+            }
+            co.waitFor = co.routine.Current;
+            co.yieldFrame = frameCount;
+            WaitForSeconds wait = co.waitFor as WaitForSeconds;
+            if (wait != null) co.resumeAt = Time.timeD + wait.seconds;
         }
 
         private static void Finish(Coroutine co)
@@ -233,8 +220,6 @@ namespace UnityEngine
             object w = co.waitFor;
             if (w is WaitForEndOfFrame) return false;
             if (w is WaitForSeconds) return Time.timeD + Epsilon >= co.resumeAt;
-            Coroutine other = w as Coroutine;
-            if (other != null) return other.finished;
             WWW www = w as WWW;
             if (www != null)
             {
