@@ -132,7 +132,7 @@ namespace Example
         /// <summary>A press or release, as the event system passes it to the object's pointer handlers.</summary>
         static void Press(GameObject go, bool down)
         {
-            PointerEventData data = new PointerEventData(null);
+            PointerEventData data = new PointerEventData();
             if (down)
             {
                 foreach (IPointerDownHandler handler in go.GetComponents<IPointerDownHandler>())

@@ -1,35 +1,17 @@
-// Stand-in for Unity's UnityEngine.EventSystems: pointer handler interfaces, event data and EventSystem.
+// Stand-in for Unity's UnityEngine.EventSystems: the pointer handler interfaces and their event data.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IPointerUpHandler : IEventSystemHandler
+    public interface IPointerUpHandler
     {
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
-    }
-
-    public class EventSystem : MonoBehaviour
+    public class PointerEventData
     {
     }
 }
