@@ -38,12 +38,7 @@ namespace UnityEngine
 
     public class ReflectionProbe : Behaviour
     {
-        private static int lastRenderId;
-
-        public int RenderProbe()
-        {
-            return ++lastRenderId;
-        }
+        public void RenderProbe() { }
     }
 
     public sealed class AudioClip : Object
