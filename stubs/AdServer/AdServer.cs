@@ -15,9 +15,6 @@ namespace AdServerStandIn
 {
 	public class AdServer
 	{
-		private const int MaxHeaderBytes = 64 * 1024;
-		private const int MaxBodyBytes = 1024 * 1024;
-
 		private readonly TcpListener listener;
 		private readonly string listFile;
 		private readonly string folder;
@@ -95,50 +92,16 @@ namespace AdServerStandIn
 
 		private void Handle(NetworkStream stream)
 		{
-			string head = ReadHead(stream);
-			if (head == null)
-			{
-				Send(stream, 400, "Bad Request", "text/plain", Encoding.ASCII.GetBytes("bad request\n"));
-				return;
-			}
-			string[] lines = head.Split("\r\n");
+			string[] lines = ReadHead(stream).Split("\r\n");
 			string[] parts = lines[0].Split(' ');
-			if (parts.Length != 3 || !parts[2].StartsWith("HTTP/1.", StringComparison.Ordinal))
-			{
-				Send(stream, 400, "Bad Request", "text/plain", Encoding.ASCII.GetBytes("bad request\n"));
-				return;
-			}
-			string method = parts[0];
-			string target = parts[1];
 			long contentLength = 0;
-			bool expectContinue = false;
 			for (int i = 1; i < lines.Length; i++)
 			{
 				int colon = lines[i].IndexOf(':');
-				if (colon <= 0)
+				if (colon > 0 && lines[i].Substring(0, colon).Trim().Equals("Content-Length", StringComparison.OrdinalIgnoreCase))
 				{
-					continue;
+					long.TryParse(lines[i].Substring(colon + 1).Trim(), out contentLength);
 				}
-				string name = lines[i].Substring(0, colon).Trim();
-				string value = lines[i].Substring(colon + 1).Trim();
-				if (name.Equals("Content-Length", StringComparison.OrdinalIgnoreCase))
-				{
-					long.TryParse(value, out contentLength);
-				}
-				else if (name.Equals("Expect", StringComparison.OrdinalIgnoreCase) && value.Equals("100-continue", StringComparison.OrdinalIgnoreCase))
-				{
-					expectContinue = true;
-				}
-			}
-			if (contentLength < 0 || contentLength > MaxBodyBytes)
-			{
-				Send(stream, 413, "Payload Too Large", "text/plain", Encoding.ASCII.GetBytes("too large\n"));
-				return;
-			}
-			if (expectContinue && contentLength > 0)
-			{
-				byte[] cont = Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n");
-				stream.Write(cont, 0, cont.Length);
 			}
 			// The body (the game's request JSON) is read and ignored: every POST gets the list.
 			byte[] body = new byte[4096];
@@ -153,47 +116,36 @@ namespace AdServerStandIn
 				left -= n;
 			}
 
-			if (method == "POST")
+			if (parts[0] == "POST")
 			{
 				Send(stream, 200, "OK", "application/json; charset=utf-8", Encoding.UTF8.GetBytes(ListAnswer()));
+				return;
 			}
-			else if (method == "GET")
+			string path = FileFor(parts[1]);
+			if (path == null)
 			{
-				string path = FileFor(target);
-				if (path == null)
-				{
-					Send(stream, 404, "Not Found", "text/plain", Encoding.ASCII.GetBytes("not found\n"));
-				}
-				else
-				{
-					Send(stream, 200, "OK", ContentType(path), File.ReadAllBytes(path));
-				}
+				Send(stream, 404, "Not Found", "text/plain", Encoding.ASCII.GetBytes("not found\n"));
 			}
 			else
 			{
-				Send(stream, 405, "Method Not Allowed", "text/plain", Encoding.ASCII.GetBytes("method not allowed\n"));
+				Send(stream, 200, "OK", "application/octet-stream", File.ReadAllBytes(path));
 			}
 		}
 
-		/// <summary>Reads up to the blank line ending the headers; null if it never comes.</summary>
+		/// <summary>Reads up to the blank line ending the headers, or to the end of the stream.</summary>
 		private static string ReadHead(NetworkStream stream)
 		{
-			byte[] buffer = new byte[MaxHeaderBytes];
-			int length = 0;
-			while (length < buffer.Length)
+			StringBuilder head = new StringBuilder();
+			int b;
+			while ((b = stream.ReadByte()) >= 0)
 			{
-				int b = stream.ReadByte();
-				if (b < 0)
+				head.Append((char)b);
+				if (head.Length >= 4 && head.ToString(head.Length - 4, 4) == "\r\n\r\n")
 				{
-					return null;
-				}
-				buffer[length++] = (byte)b;
-				if (length >= 4 && buffer[length - 4] == '\r' && buffer[length - 3] == '\n' && buffer[length - 2] == '\r' && buffer[length - 1] == '\n')
-				{
-					return Encoding.ASCII.GetString(buffer, 0, length - 4).TrimStart('\r', '\n');
+					break;
 				}
 			}
-			return null;
+			return head.ToString().TrimStart('\r', '\n');
 		}
 
 		private string ListAnswer()
@@ -211,53 +163,11 @@ namespace AdServerStandIn
 			return writer.ToString();
 		}
 
-		/// <summary>The file named by the target's last path segment, inside the list's folder, or null.</summary>
+		/// <summary>The file named by the target's last path segment, in the list's folder, or null.</summary>
 		private string FileFor(string target)
 		{
-			string path;
-			if (target.StartsWith("/", StringComparison.Ordinal))
-			{
-				path = target;
-			}
-			else if (Uri.TryCreate(target, UriKind.Absolute, out Uri uri) && (uri.Scheme == "http" || uri.Scheme == "https"))
-			{
-				path = uri.AbsolutePath;
-			}
-			else
-			{
-				return null;
-			}
-			int query = path.IndexOfAny(new[] { '?', '#' });
-			if (query >= 0)
-			{
-				path = path.Substring(0, query);
-			}
-			string name = Uri.UnescapeDataString(path.Substring(path.LastIndexOf('/') + 1));
-			if (name.Length == 0 || name == "." || name == ".." || name.IndexOfAny(new[] { '/', '\\', ':', '\0' }) >= 0
-				|| name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-			{
-				return null;
-			}
-			string full = Path.GetFullPath(Path.Combine(folder, name));
-			if (!string.Equals(Path.GetDirectoryName(full), folder, StringComparison.Ordinal) || !File.Exists(full))
-			{
-				return null;
-			}
-			return full;
-		}
-
-		private static string ContentType(string path)
-		{
-			switch (Path.GetExtension(path).ToLowerInvariant())
-			{
-				case ".png":
-					return "image/png";
-				case ".jpg":
-				case ".jpeg":
-					return "image/jpeg";
-				default:
-					return "application/octet-stream";
-			}
+			string path = Path.Combine(folder, target.Substring(target.LastIndexOf('/') + 1));
+			return File.Exists(path) ? path : null;
 		}
 
 		private static void Send(NetworkStream stream, int status, string reason, string contentType, byte[] body)
@@ -278,7 +188,7 @@ namespace AdServerStandIn
 			string list = null;
 			for (int i = 0; i < args.Length; i++)
 			{
-				if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[i + 1], out int p) && p >= 0 && p <= 65535)
+				if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[i + 1], out int p))
 				{
 					port = p;
 					i++;
