@@ -3,22 +3,22 @@
 /// </summary>
 public class RMD
 {
-    public int rc = -1;
-    public string msg = "";
-    public object data;
+	public int rc = -1;
+	public string msg = "";
+	public object data;
 
-    public void setRc(int rc)
-    {
-        this.rc = rc;
-    }
+	public void setRc(int rc)
+	{
+		this.rc = rc;
+	}
 
-    public void setMsg(string msg)
-    {
-        this.msg = msg;
-    }
+	public void setMsg(string msg)
+	{
+		this.msg = msg;
+	}
 
-    public void setData(object data)
-    {
-        this.data = data;
-    }
+	public void setData(object data)
+	{
+		this.data = data;
+	}
 }
