@@ -26,6 +26,22 @@ public class CarManager
         set { PlayerPrefs.SetInt("CurrentCar", value.id); }
     }
 
+    /// <summary>
+    /// Ends a run: any car flagged as a trial restores RecoCarView.preCar as the current car; every
+    /// trial flag is cleared, so a trial lasts one game.
+    /// </summary>
+    public void EndTrial()
+    {
+        for (int i = 0; i < cars.Count; i++)
+        {
+            if (cars[i].isTry)
+            {
+                currentCar = cars[RecoCarView.preCar];
+            }
+            cars[i].isTry = false;
+        }
+    }
+
     public Car GetNextCar()
     {
         currentCar = cars[(currentCar.id + 1) % cars.Count];

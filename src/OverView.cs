@@ -159,16 +159,7 @@ public class OverView : ViewMono
     {
 
         Debug.Log("====> OverView.Show1111==" + this.name);
-        for (int i = 0; i < CarManager.Instance.cars.Count; i++)
-        {
-            // Any car flagged as a trial restores RecoCarView.preCar as the current car; every
-            // trial flag is cleared, so a trial lasts one game.
-            if (CarManager.Instance.cars[i].isTry)
-            {
-                CarManager.Instance.currentCar = CarManager.Instance.cars[RecoCarView.preCar];
-            }
-            CarManager.Instance.cars[i].isTry = false;
-        }
+        CarManager.Instance.EndTrial();
 
         
 

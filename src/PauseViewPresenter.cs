@@ -35,16 +35,9 @@ public class PauseViewPresenter : ViewPresenterMono<PauseViewPresenter, PauseVie
                 Time.timeScale = 1;
                 break;
             case ViewEvent.LoadScene:
-                // true: back to the garage; false: the race again.
                 // The run ends here, and with it a trial, as at game over.
-                foreach (Car car in CarManager.Instance.cars)
-                {
-                    if (car.isTry)
-                    {
-                        CarManager.Instance.currentCar = CarManager.Instance.cars[RecoCarView.preCar];
-                    }
-                    car.isTry = false;
-                }
+                CarManager.Instance.EndTrial();
+                // true: back to the garage; false: the race again.
                 if ((bool)o)
                 {
                     GameManager.BackMenu(() => SceneManager.LoadScene(0));
