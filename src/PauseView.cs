@@ -78,9 +78,8 @@ public class PauseView:ViewMono
         }
         else if (go == "btnShowQuit")
         {
-            // Unlike btnYesQuit, the scene event is sent before the ad call here, so loading
-            // starts even if the Java call throws.
-            OnSendMessage(ViewEvent.LoadScene, true);
+            // Opens the quit prompt; btnYesQuit quits.
+            ShowQuit();
             AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
             jc.CallStatic("showKds", "native", 7);
         }

@@ -151,6 +151,10 @@ public class RaceTests : GameTest
         Assert.Equal("0", Text("GameInfoView", "txtScore"));
         Assert.Equal("0", Speed());
         Run("click btnPause", "click btnShowQuit", "wait 1");
+        Assert.True(Shown("PauseView", "imgQuit"));
+        Run("click btnNoQuit");
+        Assert.False(Shown("PauseView", "imgQuit"));
+        Run("click btnShowQuit", "click btnYesQuit", "wait 1");
         Assert.StartsWith("[MenuView]", Screen());
     }
 
@@ -255,7 +259,7 @@ public class RaceTests : GameTest
         Run("click btnPause", "click btnShowRestart", "click btnYesRestart", "wait 1");
         Assert.Contains(Runtime.RootObjects, go => go.name == "Car0(Clone)");
         DriveToOver();
-        Run("wait 1", "click btnMoreCar", "click btnWatch", "wait 1", "click btnPause", "click btnShowQuit", "wait 1", "click btnPlay");
+        Run("wait 1", "click btnMoreCar", "click btnWatch", "wait 1", "click btnPause", "click btnShowQuit", "click btnYesQuit", "wait 1", "click btnPlay");
         Assert.Equal("110", Text("CarsView", "txtMaxSpeed"));
         Start();
         Assert.Equal(0, CarManager.Instance.currentCar.id);
