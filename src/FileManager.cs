@@ -60,13 +60,13 @@ public class FileManager
 	{
 		WWW www = new WWW(url);
 		yield return www;
-		if (www.isDone)
+		if (www.isDone && www.error == null)
 		{
 			byte[] bytes = www.bytes;
-			FileStream stream = new FileInfo(filePath).Create();
-			stream.Write(bytes, 0, bytes.Length);
-			stream.Close();
-			stream.Dispose();
+			using (FileStream stream = new FileInfo(filePath).Create())
+			{
+				stream.Write(bytes, 0, bytes.Length);
+			}
 			AdsWL.bUpdateImageToBtn = true;
 		}
 	}

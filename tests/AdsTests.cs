@@ -46,7 +46,7 @@ public class AdsTests : GameTest
     }
 
     [Fact]
-    public void AnAnswerThatIsNotJsonOrWhoseRcIsNotZeroLeavesTheList()
+    public void AnAnswerThatIsNotJsonOrWhoseRcIsNotZeroLeavesTheListAndAFailedDownloadLeavesTheImage()
     {
         AdServer server = AdServer.Start(0, Sample("list.xml"));
         StartVia(server.Port, server.Stop);
@@ -55,6 +55,12 @@ public class AdsTests : GameTest
         Assert.Equal(File.ReadAllText(Sample("list.xml")), File.ReadAllText(WL()));
         Assert.Equal(3, AdsWL.gameWLManager.id);
         Assert.Equal("25x12 12x12", Textures());
+        string imageless = Path.Combine(root, "server", "list.xml");
+        Directory.CreateDirectory(Path.GetDirectoryName(imageless));
+        File.Copy(Sample("list.xml"), imageless);
+        server = AdServer.Start(0, imageless);
+        StartVia(server.Port, server.Stop);
+        Assert.Equal(File.ReadAllBytes(Sample("two.png")), File.ReadAllBytes(Path.Combine(root, "two.png")));
     }
 
     [Fact]
