@@ -428,7 +428,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
         }
         else if (dt.Day > PlayerManager.Instance.player.Day)
         {
-            int h1 = 24 - dt.Hour;
+            int h1 = 24 * (dt.Day - PlayerManager.Instance.player.Day) - PlayerManager.Instance.player.Hour;
             int h2 = dt.Hour;
             if (h1 + h2 > 24)
             {

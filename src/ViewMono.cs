@@ -49,7 +49,7 @@ public class ViewMono : MonoBehaviour
                 }
                 UnityEngine.UI.Button tempB = b;
                 b.onClick.AddListener(() => { HandButton(tempB.gameObject); });
-                ButtonDict.Add(b.name, tempB);
+                ButtonDict.TryAdd(b.name, tempB);
             }
         }
     }
@@ -75,7 +75,7 @@ public class ViewMono : MonoBehaviour
                     Debug.Log(b.name);
                     Debug.LogError(" TextDict has key:" + b.name);
                 }
-                TextDict.Add(b.name, b);
+                TextDict.TryAdd(b.name, b);
             }
         }
     }
@@ -91,7 +91,7 @@ public class ViewMono : MonoBehaviour
                 {
                     Debug.LogError(" ImgDict has key");
                 }
-                ImgDict.Add(b.name, b);
+                ImgDict.TryAdd(b.name, b);
             }
         }
     }

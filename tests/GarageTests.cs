@@ -158,6 +158,8 @@ public class GarageTests : GameTest
         Assert.False(Shown("CarsView", "btnSign0"));
         Assert.False(Shown("CarsView", "btnSign1"));
         Assert.Matches(@"^2[34]:\d\d:\d\d$", Text("CarsView", "txtSign1"));
+        SignedAt(DateTime.Now.AddHours(-25));
+        Assert.True(CarsViewPresenter.Instance.CheckTime());
         SignedAt(DateTime.Now.AddDays(-1));
         Start();
         Run("click btnPlay", "click btnSign1");
@@ -196,6 +198,26 @@ public class GarageTests : GameTest
         {
             Assert.False(Shown("CarsView", "btnSign" + i));
         }
+    }
+
+    [Fact]
+    public void AViewWhoseChildrenShareANameStillWakesAndKeepsTheFirst()
+    {
+        GameObject view = new GameObject("TipView2");
+        view.SetActive(false);
+        TipView tip = view.AddComponent<TipView>();
+        GameObject panel = new GameObject("Panel");
+        panel.transform.SetParent(view.transform, false);
+        foreach (Type type in new[] { typeof(Text), typeof(Text), typeof(Button), typeof(Button), typeof(Image), typeof(Image) })
+        {
+            string name = type == typeof(Text) ? "txtMessage" : type == typeof(Button) ? "btnOk" : "imgBg";
+            new GameObject(name, type).transform.SetParent(panel.transform, false);
+        }
+        typeof(ViewMono).GetField("ViewObject", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(tip, panel);
+        view.SetActive(true);
+        TipViewPresenter.Instance.UpdateTipMessage("ok");
+        Assert.Same(view, TipViewPresenter.Instance.gameObject);
+        Assert.Equal("ok", panel.GetComponentsInChildren<Text>()[0].text);
     }
 
     [Fact]
