@@ -20,7 +20,7 @@ public class AdsWL
 
 	public static bool bUpdateImageToBtn = false;
 
-	private void Reset2()
+	private void Reset()
 	{
 		ret = -1;
 	}
@@ -45,18 +45,18 @@ public class AdsWL
 
 	public IEnumerator getAds()
 	{
-		Reset2();
-		Hashtable obj = new Hashtable();
-		obj["ServerVersion"] = "1";
-		obj["AppVersion"] = "1";
-		obj["ApiLevel"] = "16";
-		obj["PackageName"] = GameLc.packageName;
-		obj["Language"] = Application.systemLanguage;
-		obj["Platform"] = "Android";
-		obj["AdsWLVersion"] = gameWLManager.id + "";
-		obj["Test"] = bTest.ToString() ?? "";
-		obj["orientation"] = ((Screen.width <= Screen.height) ? "portrait" : "landscape") ?? "";
-		string jsonStr = LitJson.JsonMapper.ToJson(obj);
+		Reset();
+		Hashtable request = new Hashtable();
+		request["ServerVersion"] = "1";
+		request["AppVersion"] = "1";
+		request["ApiLevel"] = "16";
+		request["PackageName"] = GameLc.packageName;
+		request["Language"] = Application.systemLanguage;
+		request["Platform"] = "Android";
+		request["AdsWLVersion"] = gameWLManager.id + "";
+		request["Test"] = bTest.ToString();
+		request["orientation"] = (Screen.width <= Screen.height) ? "portrait" : "landscape";
+		string jsonStr = LitJson.JsonMapper.ToJson(request);
 		byte[] data = Encoding.UTF8.GetBytes(jsonStr);
 		WWW www = new WWW(Server, data);
 		yield return www;
@@ -80,7 +80,7 @@ public class AdsWL
 			if (rmd.rc == 0)
 			{
 				string text = rmd.data.ToString();
-				ParseWeaponsXml(text);
+				ParseWLXml(text);
 				FileManager fileManager = new FileManager();
 				fileManager.SaveNativeFile(Encoding.Default.GetBytes(text), fileManager.PathForFile("WL.wat"));
 				LcAds.lcAds.DownloadImg();
@@ -91,7 +91,7 @@ public class AdsWL
 		}
 	}
 
-	public void ParseWeaponsXml(string text)
+	public void ParseWLXml(string text)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
 		xmlDocument.XmlResolver = null;
@@ -133,16 +133,16 @@ public class AdsWL
 			{
 				try
 				{
-					string[] array = childNode.InnerText.Split(',');
-					for (int i = 0; i < array.Length; i++)
+					string[] menuPos = childNode.InnerText.Split(',');
+					for (int i = 0; i < menuPos.Length; i++)
 					{
 						if (i == 0)
 						{
-							gameWLManager.menuShowPos.x = int.Parse(array[i].Trim());
+							gameWLManager.menuShowPos.x = int.Parse(menuPos[i].Trim());
 						}
 						else if (i == 1)
 						{
-							gameWLManager.menuShowPos.y = int.Parse(array[i].Trim());
+							gameWLManager.menuShowPos.y = int.Parse(menuPos[i].Trim());
 						}
 					}
 					Debug.Log(gameWLManager.menuShowPos);
@@ -156,16 +156,16 @@ public class AdsWL
 			{
 				try
 				{
-					string[] array2 = childNode.InnerText.Split(',');
-					for (int j = 0; j < array2.Length; j++)
+					string[] storePos = childNode.InnerText.Split(',');
+					for (int j = 0; j < storePos.Length; j++)
 					{
 						if (j == 0)
 						{
-							gameWLManager.storeShowPos.x = int.Parse(array2[j].Trim());
+							gameWLManager.storeShowPos.x = int.Parse(storePos[j].Trim());
 						}
 						else if (j == 1)
 						{
-							gameWLManager.storeShowPos.y = int.Parse(array2[j].Trim());
+							gameWLManager.storeShowPos.y = int.Parse(storePos[j].Trim());
 						}
 					}
 					Debug.Log(gameWLManager.storeShowPos);
@@ -179,16 +179,16 @@ public class AdsWL
 			{
 				try
 				{
-					string[] array3 = childNode.InnerText.Split(',');
-					for (int k = 0; k < array3.Length; k++)
+					string[] playPos = childNode.InnerText.Split(',');
+					for (int k = 0; k < playPos.Length; k++)
 					{
 						if (k == 0)
 						{
-							gameWLManager.playShowPos.x = int.Parse(array3[k].Trim());
+							gameWLManager.playShowPos.x = int.Parse(playPos[k].Trim());
 						}
 						else if (k == 1)
 						{
-							gameWLManager.playShowPos.y = int.Parse(array3[k].Trim());
+							gameWLManager.playShowPos.y = int.Parse(playPos[k].Trim());
 						}
 					}
 					Debug.Log(gameWLManager.playShowPos);
@@ -202,16 +202,16 @@ public class AdsWL
 			{
 				try
 				{
-					string[] array4 = childNode.InnerText.Split(',');
-					for (int l = 0; l < array4.Length; l++)
+					string[] exitPos = childNode.InnerText.Split(',');
+					for (int l = 0; l < exitPos.Length; l++)
 					{
 						if (l == 0)
 						{
-							gameWLManager.exitShowPos.x = int.Parse(array4[l].Trim());
+							gameWLManager.exitShowPos.x = int.Parse(exitPos[l].Trim());
 						}
 						else if (l == 1)
 						{
-							gameWLManager.exitShowPos.y = int.Parse(array4[l].Trim());
+							gameWLManager.exitShowPos.y = int.Parse(exitPos[l].Trim());
 						}
 					}
 					Debug.Log(gameWLManager.exitShowPos);
@@ -225,20 +225,20 @@ public class AdsWL
 			{
 				continue;
 			}
-			foreach (XmlNode childNode2 in childNode.ChildNodes)
+			foreach (XmlNode adNode in childNode.ChildNodes)
 			{
-				if (!"ad".Equals(childNode2.Name))
+				if (!"ad".Equals(adNode.Name))
 				{
 					continue;
 				}
 				GameWL gameWL = new GameWL();
-				foreach (XmlNode childNode3 in childNode2.ChildNodes)
+				foreach (XmlNode adField in adNode.ChildNodes)
 				{
-					if ("adtype".Equals(childNode3.Name))
+					if ("adtype".Equals(adField.Name))
 					{
 						try
 						{
-							gameWL.adtype = int.Parse(childNode3.InnerText);
+							gameWL.adtype = int.Parse(adField.InnerText);
 							Debug.Log(gameWL.bMenuShow);
 						}
 						catch (System.Exception)
@@ -246,35 +246,35 @@ public class AdsWL
 						}
 						continue;
 					}
-					if ("name".Equals(childNode3.Name))
+					if ("name".Equals(adField.Name))
 					{
-						gameWL.name = childNode3.InnerText;
+						gameWL.name = adField.InnerText;
 						Debug.Log(gameWL.name);
 						continue;
 					}
-					if ("package".Equals(childNode3.Name))
+					if ("package".Equals(adField.Name))
 					{
-						gameWL.package = childNode3.InnerText;
+						gameWL.package = adField.InnerText;
 						Debug.Log(gameWL.package);
 						continue;
 					}
-					if ("img".Equals(childNode3.Name))
+					if ("img".Equals(adField.Name))
 					{
-						gameWL.img = childNode3.InnerText;
+						gameWL.img = adField.InnerText;
 						Debug.Log(gameWL.img);
 						continue;
 					}
-					if ("filename".Equals(childNode3.Name))
+					if ("filename".Equals(adField.Name))
 					{
-						gameWL.filename = childNode3.InnerText;
+						gameWL.filename = adField.InnerText;
 						Debug.Log(gameWL.filename);
 						continue;
 					}
-					if ("MenuShow".Equals(childNode3.Name))
+					if ("MenuShow".Equals(adField.Name))
 					{
 						try
 						{
-							gameWL.bMenuShow = bool.Parse(childNode3.InnerText);
+							gameWL.bMenuShow = bool.Parse(adField.InnerText);
 							Debug.Log(gameWL.bMenuShow);
 						}
 						catch (System.Exception)
@@ -282,11 +282,11 @@ public class AdsWL
 						}
 						continue;
 					}
-					if ("StoreShow".Equals(childNode3.Name))
+					if ("StoreShow".Equals(adField.Name))
 					{
 						try
 						{
-							gameWL.bStoreShow = bool.Parse(childNode3.InnerText);
+							gameWL.bStoreShow = bool.Parse(adField.InnerText);
 							Debug.Log(gameWL.bStoreShow);
 						}
 						catch (System.Exception)
@@ -294,11 +294,11 @@ public class AdsWL
 						}
 						continue;
 					}
-					if ("PlayShow".Equals(childNode3.Name))
+					if ("PlayShow".Equals(adField.Name))
 					{
 						try
 						{
-							gameWL.bPlayShow = bool.Parse(childNode3.InnerText);
+							gameWL.bPlayShow = bool.Parse(adField.InnerText);
 							Debug.Log(gameWL.bPlayShow);
 						}
 						catch (System.Exception)
@@ -306,11 +306,11 @@ public class AdsWL
 						}
 						continue;
 					}
-					if ("ExitShow".Equals(childNode3.Name))
+					if ("ExitShow".Equals(adField.Name))
 					{
 						try
 						{
-							gameWL.bExitShow = bool.Parse(childNode3.InnerText);
+							gameWL.bExitShow = bool.Parse(adField.InnerText);
 							Debug.Log(gameWL.bExitShow);
 						}
 						catch (System.Exception)
@@ -318,11 +318,11 @@ public class AdsWL
 						}
 						continue;
 					}
-					if ("showinterval".Equals(childNode3.Name))
+					if ("showinterval".Equals(adField.Name))
 					{
 						try
 						{
-							gameWL.showinterval = int.Parse(childNode3.InnerText);
+							gameWL.showinterval = int.Parse(adField.InnerText);
 							Debug.Log(gameWL.bExitShow);
 						}
 						catch (System.Exception)
@@ -330,11 +330,11 @@ public class AdsWL
 						}
 						continue;
 					}
-					if ("showcount".Equals(childNode3.Name))
+					if ("showcount".Equals(adField.Name))
 					{
 						try
 						{
-							gameWL.showcount = int.Parse(childNode3.InnerText);
+							gameWL.showcount = int.Parse(adField.InnerText);
 							Debug.Log(gameWL.showcount);
 						}
 						catch (System.Exception)

@@ -7,22 +7,22 @@ public class FileManager
 {
 	public string PathForFile(string filename)
 	{
-		string text = null;
+		string dir = null;
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			text = Application.persistentDataPath.Substring(0, Application.persistentDataPath.Length - 5);
-			text = text.Substring(0, text.LastIndexOf('/'));
-			return CombineInside(Path.Combine(text, "Documents"), filename);
+			dir = Application.persistentDataPath.Substring(0, Application.persistentDataPath.Length - 5);
+			dir = dir.Substring(0, dir.LastIndexOf('/'));
+			return CombineInside(Path.Combine(dir, "Documents"), filename);
 		}
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			text = Application.persistentDataPath;
-			text = text.Substring(0, text.LastIndexOf('/'));
-			return CombineInside(text, filename);
+			dir = Application.persistentDataPath;
+			dir = dir.Substring(0, dir.LastIndexOf('/'));
+			return CombineInside(dir, filename);
 		}
 		string dataPath = Application.dataPath;
-		text = dataPath.Substring(0, dataPath.LastIndexOf('/'));
-		return CombineInside(text, filename);
+		dir = dataPath.Substring(0, dataPath.LastIndexOf('/'));
+		return CombineInside(dir, filename);
 	}
 
 	private static string CombineInside(string baseDir, string filename)
@@ -50,10 +50,10 @@ public class FileManager
 		Debug.Log("ReadFile");
 		FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
 		fileStream.Seek(0L, SeekOrigin.Begin);
-		byte[] array = new byte[fileStream.Length];
-		fileStream.Read(array, 0, array.Length);
+		byte[] bytes = new byte[fileStream.Length];
+		fileStream.Read(bytes, 0, bytes.Length);
 		fileStream.Close();
-		return array;
+		return bytes;
 	}
 
 	public IEnumerator DownloadFile(string url, string filePath)

@@ -37,13 +37,13 @@ public class GameWLManager
 			try
 			{
 				gameWL.texture.LoadImage(fileManager.ReadFile(fileManager.PathForFile(gameWL.filename)));
-				TextureScale.Bilinear(gameWL.texture, (int)((float)gameWL.texture.width * LcAds.xScale), (int)((float)gameWL.texture.height * LcAds.yScale));
+				TextureScale.Bilinear(gameWL.texture, (int)(gameWL.texture.width * LcAds.xScale), (int)(gameWL.texture.height * LcAds.yScale));
 				Debug.Log("gameWl.texture" + gameWL.texture.width + ", " + gameWL.texture.height);
 			}
 			catch (System.Exception e)
 			{
 				gameWL.texture = null;
-				Debug.Log(((object)e).ToString());
+				Debug.Log(e.ToString());
 			}
 		}
 	}

@@ -29,7 +29,7 @@ public class LcAds : MonoBehaviour
 		string path = fileManager.PathForFile("WL.wat");
 		if (File.Exists(path))
 		{
-			adsWL.ParseWeaponsXml(Encoding.Default.GetString(fileManager.ReadFile(path)));
+			adsWL.ParseWLXml(Encoding.Default.GetString(fileManager.ReadFile(path)));
 			AdsWL.gameWLManager.loadTextures();
 		}
 		StartCoroutine(adsWL.getAds());
