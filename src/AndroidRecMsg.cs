@@ -65,6 +65,6 @@ public class AndroidRecMsg : MonoBehaviour
 
 	public void OwnedItemFromAndroid(string str)
 	{
-		GameInterface.gameInterface.Owed(str);
+		GameInterface.gameInterface.Owned(str);
 	}
 }

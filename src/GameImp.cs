@@ -51,9 +51,9 @@ public class GameImp : GameInterface
             payAction = null;
         }
     }
-    public override void Owed(string owedItem)
+    public override void Owned(string ownedItem)
     {
-        if (owedItem == removead)
+        if (ownedItem == removead)
         {
             AdsManager.SetRemoveAds(true);
             if (PlayerManager.Instance != null)
@@ -61,7 +61,7 @@ public class GameImp : GameInterface
                 PlayerManager.Instance.player.Removeads = true;
             }
         }
-        else if (owedItem == giftUnlockAll)
+        else if (ownedItem == giftUnlockAll)
         {
             if (CarManager.Instance != null)
             {

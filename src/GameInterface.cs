@@ -28,7 +28,7 @@ public class GameInterface
 
     }
 
-    public virtual void Owed(string owedItem)
+    public virtual void Owned(string ownedItem)
     {
 
     }

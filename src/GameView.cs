@@ -49,8 +49,8 @@ public class GameView : ViewMono {
     protected override void InitPanel()
     {
         base.InitPanel();
-        // Adds a press/release listener to every button in ButtonDict; buttons with no case in BTN
-        // produce no event.
+        // Adds a press/release listener to every button in ButtonDict; buttons with no case in
+        // HandPress produce no event.
         foreach (Button btn in ButtonDict.Values)
         {
             EventTriggerListener listener = btn.gameObject.AddComponent<EventTriggerListener>();
@@ -61,7 +61,7 @@ public class GameView : ViewMono {
         imgFull = ImgDict["imgFull"];
     }
 
-    void BTN(GameObject go, bool b)
+    void HandPress(GameObject go, bool b)
     {
         // b is true on press and false on release.
         switch (go.name)
@@ -113,12 +113,12 @@ public class GameView : ViewMono {
 
     void OnUp(GameObject go)
     {
-        BTN(go, false);
+        HandPress(go, false);
     }
 
     void OnDown(GameObject go)
     {
-        BTN(go, true);
+        HandPress(go, true);
     }
 
 

@@ -108,10 +108,10 @@ public class MapView : ViewMono
             OnSendMessage(ViewEvent.SelectedMap,0);
             try
             {
-                AndroidJavaClass jc1 = new AndroidJavaClass("com.kdivs.KdTool");
+                AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
                 // Outside Android or without the Java class this throws; the empty catch lets the
                 // selection go through without an ad.
-                jc1.CallStatic("showKds", "interstitial", 9);
+                jc.CallStatic("showKds", "interstitial", 9);
             }
             catch
             {
@@ -123,8 +123,8 @@ public class MapView : ViewMono
             OnSendMessage(ViewEvent.SelectedMap, 1);
             try
             {
-                AndroidJavaClass jc1 = new AndroidJavaClass("com.kdivs.KdTool");
-                jc1.CallStatic("showKds", "interstitial", 9);
+                AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+                jc.CallStatic("showKds", "interstitial", 9);
             }
             catch
             {
@@ -142,8 +142,8 @@ public class MapView : ViewMono
             OnSendMessage(ViewEvent.SelectedType, 2);
             try
             {
-                AndroidJavaClass jc1 = new AndroidJavaClass("com.kdivs.KdTool");
-                jc1.CallStatic("showKds", "interstitial", 9);
+                AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+                jc.CallStatic("showKds", "interstitial", 9);
             }
             catch
             {
@@ -155,8 +155,8 @@ public class MapView : ViewMono
             OnSendMessage(ViewEvent.SelectedType, 3);
             try
             {
-                AndroidJavaClass jc1 = new AndroidJavaClass("com.kdivs.KdTool");
-                jc1.CallStatic("showKds", "interstitial", 9);
+                AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+                jc.CallStatic("showKds", "interstitial", 9);
             }
             catch
             {
@@ -168,8 +168,8 @@ public class MapView : ViewMono
             OnSendMessage(ViewEvent.SelectedType, 0);
             try
             {
-                AndroidJavaClass jc1 = new AndroidJavaClass("com.kdivs.KdTool");
-                jc1.CallStatic("showKds", "interstitial", 9);
+                AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+                jc.CallStatic("showKds", "interstitial", 9);
             }
             catch
             {
@@ -181,8 +181,8 @@ public class MapView : ViewMono
             OnSendMessage(ViewEvent.SelectedType, 1);
             try
             {
-                AndroidJavaClass jc1 = new AndroidJavaClass("com.kdivs.KdTool");
-                jc1.CallStatic("showKds", "interstitial", 9);
+                AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+                jc.CallStatic("showKds", "interstitial", 9);
             }
             catch
             {

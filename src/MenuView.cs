@@ -81,8 +81,8 @@ public class MenuView : ViewMono
         {
             // Unlike the other Java calls, this one has no try/catch, so off Android the exception
             // propagates from the click.
-            AndroidJavaClass jc1 = new AndroidJavaClass("com.kdivs.KdTool");
-            jc1.CallStatic("exit");
+            AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+            jc.CallStatic("exit");
             return true;
         }
 

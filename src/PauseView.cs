@@ -18,12 +18,12 @@ public class PauseView:ViewMono
 
         // Fresh events replace any listeners assigned in the inspector, so each dropdown fires
         // only the single handler added here.
-        Dropdown.DropdownEvent ddc = new Dropdown.DropdownEvent();
-        dropCamera.onValueChanged = ddc;
-        ddc.AddListener(DropCameraChange);
-        Dropdown.DropdownEvent ddc1 = new Dropdown.DropdownEvent();
-        dropControl.onValueChanged = ddc1;
-        ddc1.AddListener(DropControlChange);
+        Dropdown.DropdownEvent cameraEvent = new Dropdown.DropdownEvent();
+        dropCamera.onValueChanged = cameraEvent;
+        cameraEvent.AddListener(DropCameraChange);
+        Dropdown.DropdownEvent controlEvent = new Dropdown.DropdownEvent();
+        dropControl.onValueChanged = controlEvent;
+        controlEvent.AddListener(DropControlChange);
 
         base.gameObject.AddComponent<PauseViewPresenter>();
 

@@ -28,12 +28,12 @@ public class SetView : ViewMono
         base.Awake();
 
         // New events replace any inspector listeners, leaving exactly one handler per dropdown.
-        Dropdown.DropdownEvent ddc = new Dropdown.DropdownEvent();
-        dropCamera.onValueChanged = ddc;
-        ddc.AddListener(DropCameraChange);
-        Dropdown.DropdownEvent ddc1 = new Dropdown.DropdownEvent();
-        dropControl.onValueChanged = ddc1;
-        ddc1.AddListener(DropControlChange);
+        Dropdown.DropdownEvent cameraEvent = new Dropdown.DropdownEvent();
+        dropCamera.onValueChanged = cameraEvent;
+        cameraEvent.AddListener(DropCameraChange);
+        Dropdown.DropdownEvent controlEvent = new Dropdown.DropdownEvent();
+        dropControl.onValueChanged = controlEvent;
+        controlEvent.AddListener(DropControlChange);
 
         base.gameObject.AddComponent<SetViewPresenter>();
 
