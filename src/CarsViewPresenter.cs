@@ -81,7 +81,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
                 AdsManager.ShowRewardAds();
                 break;
             case ViewEvent.Game3:
-                GameManager.OpenDownload("com.city.real.drift.racing.driving.iracing");
+                GameManager.OpenDownload(PopularizeViewPresenter.game3);
                 break;
             case ViewEvent.PreCar:
                 ShowPreCar();
@@ -218,7 +218,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             TipViewPresenter.Instance.UpdateTipMessage("未解锁");
              return;
          }          
-        if (CarManager.Instance.currentCar.SpeedLevel == 3)
+        if (CarManager.Instance.currentCar.SpeedLevel == Car.MaxLevel)
         {           
             TipViewPresenter.Instance.UpdateTipMessage("最高等级");
             return;
@@ -245,7 +245,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             TipViewPresenter.Instance.UpdateTipMessage("未解锁");
             return;
         }
-        if (CarManager.Instance.currentCar.BrakeLevel == 3)
+        if (CarManager.Instance.currentCar.BrakeLevel == Car.MaxLevel)
         {
             TipViewPresenter.Instance.UpdateTipMessage("最高等级");
             return;
@@ -271,7 +271,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             TipViewPresenter.Instance.UpdateTipMessage("未解锁");
             return;
         }
-        if (CarManager.Instance.currentCar.FuelLevel == 3)
+        if (CarManager.Instance.currentCar.FuelLevel == Car.MaxLevel)
         {
             TipViewPresenter.Instance.UpdateTipMessage("最高等级");
             return;
@@ -297,7 +297,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             TipViewPresenter.Instance.UpdateTipMessage("未解锁");
             return;
         }
-        if (CarManager.Instance.currentCar.AccLevel == 3)
+        if (CarManager.Instance.currentCar.AccLevel == Car.MaxLevel)
         {
             TipViewPresenter.Instance.UpdateTipMessage("最高等级");
             return;
