@@ -71,5 +71,6 @@ namespace UnityEngine.UI
                 current = value;
                 onValueChanged.Invoke(value);
             }
-        }    }
+        }
+    }
 }
